@@ -163,6 +163,10 @@ public class MainMenuTests
 		Play.Press(StringTags.OK);
 		Assert.True(Play.Shows(StringTags.MODE_QUICK_RACE));
 		Assert.False(SocialManager.social);
+		Play.Press("Social off");
+		Play.Press(StringTags.BUTTON_SIGN_IN);
+		Assert.True(SocialManager.social);
+		Assert.Equal(1, SocialManager.getPreference());
 	}
 
 	[Fact]
@@ -185,13 +189,14 @@ public class MainMenuTests
 		Play.Menu();
 		SocialManager.social = true;
 		Play.Frames(1);
+		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
 		Play.Press("Leaderboards");
 		Assert.False(Play.Shows("Achievements"));
 		Play.Frames(150);
 		Play.Press("Achievements");
-		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+		Console.SetOut(console);
 		Assert.Contains("leaderboards", output.ToString());
 		Assert.Contains("achievements", output.ToString());
 	}

@@ -44,6 +44,11 @@ public class RaceTests
 		Assert.Equal(80, Race.race.bestLap);
 		Assert.Equal(new float[] { 20, 40, 60, 80 }, Race.race.bestGhost);
 		Assert.Equal(new float[] { 45, 60, 75, 90 }, Race.race.personalBestGhost);
+
+		player.lastLap = 95;
+		player.lap = 2;
+		Play.Frames(1);
+		Assert.Equal(new float[] { 45, 60, 75, 90 }, Race.race.personalBestGhost);
 	}
 
 	[Fact]
