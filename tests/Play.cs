@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 // Statics live on across scenes, as in Unity: the tests run one at a time.
@@ -13,7 +14,9 @@ static class Play
 	public static int loads;
 	public static float timeScaleAtLoad;
 
-	static Play()
+	/// <summary>Before any test touches a pref: the player's files go to a folder of the tests' own.</summary>
+	[ModuleInitializer]
+	internal static void Init()
 	{
 		NewSaveFolder();
 	}

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the player's settings, clock, input, machine and services.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -86,21 +87,42 @@ namespace UnityEngine
 		public static void Quit() { PlayerLoop.quit = true; }
 	}
 
-	/// <summary>Kept in memory for the process.</summary>
+	/// <summary>Kept in a file in the player's folder, as a device keeps them from one start to the next: read at first use, written as each value is set.</summary>
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> prefs = new Dictionary<string, object>();
+		static Dictionary<string, object> prefs;
+
+		static string file { get { return Path.Combine(Application.persistentDataPath, "prefs.txt"); } }
+
+		static Dictionary<string, object> Load()
+		{
+			if (prefs == null)
+			{
+				prefs = new Dictionary<string, object>();
+				foreach (string[] words in File.Exists(file) ? File.ReadAllLines(file).Select(line => line.Split(' ')) : new string[0][])
+				{
+					prefs[words[0]] = words[1] == "int" ? int.Parse(words[2], CultureInfo.InvariantCulture) : (object)float.Parse(words[2], CultureInfo.InvariantCulture);
+				}
+			}
+			return prefs;
+		}
 
 		static T Get<T>(string key, T defaultValue)
 		{
 			object value;
-			return prefs.TryGetValue(key, out value) && value is T ? (T)value : defaultValue;
+			return Load().TryGetValue(key, out value) && value is T ? (T)value : defaultValue;
+		}
+
+		static void Set(string key, object value)
+		{
+			Load()[key] = value;
+			File.WriteAllLines(file, prefs.Select(pref => pref.Key + " " + (pref.Value is int ? "int " : "float ") + ((IFormattable)pref.Value).ToString(null, CultureInfo.InvariantCulture)));
 		}
 
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static void SetInt(string key, int value) { prefs[key] = value; }
-		public static void SetFloat(string key, float value) { prefs[key] = value; }
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void Save() { }
 	}
 
