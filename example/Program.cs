@@ -1,11 +1,13 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Linq;
 
 /// <summary>
 /// The host's part: starts the game at the main menu and runs the player loop, one typed line a step.
 /// A control's text presses it ("TEXT #2" the second of that text), "slider N VALUE" moves slider N,
-/// "key NAME" releases a key, "wait SECONDS" lets the game run. After each step it prints the screen.
+/// "key NAME" releases a key, "wait SECONDS" lets the game run, "touch TAG" holds a touch on the shown control of that
+/// tag until "release", "tilt X" tilts the device. After each step it prints the screen.
 /// </summary>
 public static class Program
 {
@@ -56,6 +58,21 @@ public static class Program
 		else if (words[0] == "key" && words.Length == 2)
 		{
 			Input.keyUp = Enum.Parse<KeyCode>(words[1]);
+		}
+		else if (words[0] == "touch" && words.Length == 2 && Scenes.hud)
+		{
+			foreach (GUITexture control in Scenes.hud.GetComponentsInChildren<GUITexture>())
+			{
+				if (control.CompareTag(words[1])) Input.touches = Input.touches.Append(new Touch { position = control.pixelInset.center }).ToArray();
+			}
+		}
+		else if (line == "release")
+		{
+			Input.touches = new Touch[0];
+		}
+		else if (words[0] == "tilt" && words.Length == 2)
+		{
+			Input.acceleration = new Vector3(float.Parse(words[1]), 0, 0);
 		}
 		else
 		{

@@ -50,40 +50,49 @@ public static class Scenes
 	static void Track(int level)
 	{
 		new GameObject("Track " + level);
-		Transform[] waypoints = new Transform[4];
+		// a 150 by 50 metre loop; the last waypoint is the start/finish line
+		Vector3[] corners = { new Vector3(0, 0, 150), new Vector3(50, 0, 150), new Vector3(50, 0, 0), Vector3.zero };
+		Transform[] waypoints = new Transform[corners.Length];
 		for (int i = 0; i < waypoints.Length; i++)
 		{
 			waypoints[i] = new GameObject("Waypoint " + i).transform;
-			waypoints[i].position = new Vector3(100 * i, 0, 50 * (i % 2));
+			waypoints[i].position = corners[i];
 		}
 
-		// the grid: the player's car first, the others behind it in position order
-		Car[] cars = new Car[4];
+		// the grid, behind the line: the player's car first, the others behind it in position order; a time
+		// trial is the player's car alone
+		Car[] cars = new Car[Race.mode == RaceModes.Practice ? 1 : 4];
 		for (int i = 0; i < cars.Length; i++)
 		{
 			GameObject car = new GameObject("Car " + i);
 			car.transform.position = new Vector3(0, 0, -10 * i);
-			cars[i] = car.AddComponent<Car>();
-			cars[i].lap = 0;
-			cars[i].waypoint = waypoints[0];
-			cars[i].waypointTimes = new float[waypoints.Length];
 			if (i == 0)
 			{
 				car.AddComponent<PlayerController>();
 			}
+			cars[i] = car.AddComponent<Car>();
+			cars[i].lap = 0;
+			cars[i].waypoint = waypoints[0];
+			cars[i].waypointTimes = new float[waypoints.Length];
+			// no class of the project drives the other cars: a steady throttle stands in for their drivers
+			cars[i].inputThrottle = 1 - 0.05f * i;
 		}
-		new GameObject("Race").AddComponent<Race>().cars = cars;
+		Race race = new GameObject("Race").AddComponent<Race>();
+		race.cars = cars;
+		race.waypoints = waypoints;
 
 		new GameObject("Terrain").AddComponent<Terrain>().terrainData = new TerrainData();
 		new GameObject("Headlight Projector") { tag = "Projector" }.AddComponent<Projector>();
 		new GameObject("LOD").AddComponent<LODManager>();
 		hud = BuildHUD(cars[0]);
+		cars[0].GetComponent<PlayerController>().hud = hud;
 	}
 
 	static HUD BuildHUD(Car car)
 	{
 		// the four control overlays are prefabs: HUD.Awake instantiates the one it picks
-		Transform[] overlays = { Overlay("Small Tilt"), Overlay("Steer Left"), Overlay("Steer Right"), Overlay("Large Tilt") };
+		Transform[] overlays = { Overlay("Small Tilt", "Brake 0", "Gas 960"), Overlay("Steer Left", "Left 0", "Right 100", "Brake 860", "Gas 960"),
+			Overlay("Steer Right", "Brake 0", "Gas 100", "Left 860", "Right 960"), Overlay("Large Tilt", "Brake 0", "Gas 960") };
 
 		Transform root = new GameObject("HUD").transform;
 		HUDElement speedometer = Element(root, "Speedometer", true), timer = Element(root, "Timer", true), lap = Element(root, "Lap", true);
@@ -111,14 +120,16 @@ public static class Scenes
 		return hud;
 	}
 
-	static Transform Overlay(string name)
+	/// <summary>Each control as "TAG X": a 64-pixel square at the foot of the screen, X pixels from the left.</summary>
+	static Transform Overlay(string name, params string[] controls)
 	{
 		Transform overlay = new GameObject(name).transform;
-		foreach (string tag in new string[] { "Gas", "Brake", "Left", "Right" })
+		foreach (string words in controls)
 		{
-			GameObject control = Child(overlay, name + " " + tag);
-			control.tag = tag;
-			control.AddComponent<GUITexture>().pixelInset = new Rect(0, 0, 64, 64);
+			string[] tagAndX = words.Split(' ');
+			GameObject control = Child(overlay, name + " " + tagAndX[0]);
+			control.tag = tagAndX[0];
+			control.AddComponent<GUITexture>().pixelInset = new Rect(float.Parse(tagAndX[1]), 0, 64, 64);
 		}
 		return overlay;
 	}

@@ -31,6 +31,8 @@ public class Race : MonoBehaviour
 	public static Race race;
 
 	public Car[] cars;
+	// the track's waypoints in order; the last is the start/finish line
+	public Transform[] waypoints;
 	public int quickRaceLaps = 5;
 	public float bestLap = float.PositiveInfinity;
 

@@ -18,7 +18,9 @@ public class HUDTests
 			Transform overlay = hud.acceleratorUI.transform.parent;
 			Assert.Equal(words[2], overlay.gameObject.name);
 			Assert.True(overlay.parent == hud.transform);
-			Assert.True(hud.acceleratorUI.CompareTag("Gas") && hud.brakeUI.CompareTag("Brake") && hud.steeringLeftUI.CompareTag("Left") && hud.steeringRightUI.CompareTag("Right"));
+			bool steers = words[2].StartsWith("Steer");
+			Assert.True(hud.acceleratorUI.CompareTag("Gas") && hud.brakeUI.CompareTag("Brake"));
+			Assert.True(steers ? hud.steeringLeftUI.CompareTag("Left") && hud.steeringRightUI.CompareTag("Right") : !hud.steeringLeftUI && !hud.steeringRightUI);
 		}
 	}
 
@@ -62,26 +64,25 @@ public class HUDTests
 	[Fact]
 	public void PedalsBarsAndSpeedShowTheCarsState()
 	{
-		HUD hud = Play.Race(RaceModes.TwentyFour);
+		HUD hud = Play.Race(RaceModes.TwentyFour, 1);
 		Car car = hud.car;
-		car.inputThrottle = 1;
-		car.inputSteering = -1;
+		Play.Hold(hud.acceleratorUI, hud.steeringLeftUI);
 		car.speed = 10;
 		Play.Frames(1);
 		Assert.Equal(new[] { pressed, released, pressed, released }, new[] { hud.acceleratorUI.color, hud.brakeUI.color, hud.steeringLeftUI.color, hud.steeringRightUI.color });
 		Assert.Equal("36", Play.Text(hud.speedometerUI));
 
-		car.inputThrottle = 0;
-		car.inputBrake = 1;
-		car.inputSteering = 1;
+		Play.Hold(hud.brakeUI, hud.steeringRightUI);
 		car.speed = -5;
 		Play.Frames(1);
 		Assert.Equal(new[] { pressed, released, released, pressed }, new[] { hud.acceleratorUI.color, hud.brakeUI.color, hud.steeringLeftUI.color, hud.steeringRightUI.color });
 		Assert.Equal("-18", Play.Text(hud.speedometerUI));
-		car.speed = 0;
+		car.speed = 5;
 		Play.Frames(1);
 		Assert.Equal(new[] { released, pressed }, new[] { hud.acceleratorUI.color, hud.brakeUI.color });
 
+		Play.Hold();
+		car.speed = 0;
 		car.damage = 1;
 		car.tireCondition = 0;
 		car.fuelRemaining = 0.25f;
@@ -104,13 +105,15 @@ public class HUDTests
 		HUD hud = Play.Race(RaceModes.Quick);
 		Car car = hud.car;
 		HUDElement last = hud.lastLapUI;
-		car.GetComponent<PlayerController>().wrongWay = true;
-		Play.Frames(1);
+		Play.Hold(hud.brakeUI);
+		Play.Frames(2);
 		Assert.Equal("Wrong way!", Play.Text(last));
 		Assert.Equal("", Play.Text(last.title));
 		Assert.Equal(Color.red, last.color);
 
-		car.GetComponent<PlayerController>().wrongWay = false;
+		Play.Hold();
+		car.speed = 0;
+		Play.Frames(1);
 		car.lap = 1;
 		car.lapStart = Time.time;
 		car.lastLap = 70;

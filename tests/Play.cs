@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Xunit;
@@ -40,6 +41,7 @@ static class Play
 		Screen.width = width;
 		Screen.height = height;
 		PlayerLoop.quit = false;
+		Hold();
 		PlayerLoop.sceneBuilder = delegate(int n) { loads++; timeScaleAtLoad = Time.timeScale; Scenes.Build(n); };
 		PlayerLoop.LoadLevel(level);
 		PlayerLoop.Frame();
@@ -58,6 +60,7 @@ static class Play
 		PlayerPrefs.SetInt("Social", social);
 		PlayerPrefs.SetInt("Tutorials", tutorials);
 		SocialManager.social = false;
+		Hold();
 	}
 
 	public static HUD Race(RaceModes mode, int controlStyle = 0, int width = 1024, int height = 600, RaceProxy saved = null)
@@ -67,6 +70,12 @@ static class Play
 		PlayerPrefs.SetInt(MainMenu.ControlStyleKey, controlStyle);
 		Load(1, width, height);
 		return Scenes.hud;
+	}
+
+	/// <summary>Keeps touches down on these controls and on no others.</summary>
+	public static void Hold(params GUITexture[] controls)
+	{
+		Input.touches = controls.Select(control => new Touch { position = control.pixelInset.center }).ToArray();
 	}
 
 	public static void Press(StringTags tag, int nth = 1)

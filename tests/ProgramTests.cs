@@ -15,4 +15,19 @@ public class ProgramTests
 		Assert.Contains("Position: 1 / 4", shown);
 		Assert.Contains("Last Lap: 00:02.", shown);
 	}
+
+	[Fact]
+	public void GasHeldForALapDrivesTheCarRound()
+	{
+		Play.Start(true, -1, 0);
+		StringWriter output = new StringWriter();
+		Program.Run(new StringReader("Sign in\nOK\nQuick Race\nTrack 1\nOK\nRace\ntouch Gas\nwait 12\n"), output);
+		string shown = output.ToString();
+		shown = shown.Substring(shown.LastIndexOf("---"));
+		Assert.Contains("Speedometer: 180", shown);
+		Assert.Contains("Gas: RGBA(0.250", shown);
+		Assert.Contains("Last Lap: 00:10.5", shown);
+		Assert.Contains("Timer: 2 / 5", shown);
+		Assert.Contains("Position: 1 / 4", shown);
+	}
 }

@@ -124,6 +124,10 @@ namespace UnityEngine
 			get { return new Vector2(width, height); }
 			set { width = value.x; height = value.y; }
 		}
+
+		public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
+
+		public bool Contains(Vector2 point) { return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height; }
 	}
 
 	/// <summary>A transform matrix, kept as its translation, rotation and scale.</summary>

@@ -217,6 +217,9 @@ namespace UnityEngine
 	{
 		public Color color;
 		public Rect pixelInset;
+
+		/// <summary>Whether the screen position, in pixels, is on the texture's pixel rectangle.</summary>
+		public bool HitTest(Vector2 position) { return pixelInset.Contains(position); }
 	}
 
 	public enum TextAnchor { UpperLeft }

@@ -145,6 +145,9 @@ namespace UnityEngine
 		public static int slider;
 		public static float sliderValue;
 		public static KeyCode? keyUp;
+		/// <summary>The touches that the host keeps down, and the device's tilt: they last until the host changes them.</summary>
+		public static Touch[] touches = new Touch[0];
+		public static Vector3 acceleration;
 
 		public static bool GetKeyUp(KeyCode key) { return keyUp == key; }
 
@@ -155,6 +158,12 @@ namespace UnityEngine
 			slider = 0;
 			keyUp = null;
 		}
+	}
+
+	/// <summary>A finger on the screen, at a position in pixels.</summary>
+	public struct Touch
+	{
+		public Vector2 position;
 	}
 
 	public enum KeyCode { Menu = 319 }
