@@ -185,9 +185,8 @@ public class HUD : MonoBehaviour
                 //count indicator (the lapUI).
                 if ( timerUI && timerUI.title )
                     timerUI.title.Set( StringTags.LAP_STATUS );
-                // In Quick mode this hides the lap counter only when it has a title.
-                // HUDElement.Enable then hides the title as well.
-                if ( lapUI && lapUI.title )
+                // HUDElement.Enable hides the title as well.
+                if ( lapUI )
                     lapUI.Enable( false );
             }
             else

@@ -25,6 +25,8 @@ public class HUDElement : MonoBehaviour
     private int intValue2;
     //The current floating point value, if type is Time or TimeDelta.
     private float floatValue;
+    //The delta value, if the type is TimeDelta.
+    private float floatValue2;
 
     public void Awake()
     {
@@ -194,16 +196,15 @@ public class HUDElement : MonoBehaviour
     {
         // If the difference is more than a full hour, just show the time normally
         if (deltaTime >= 3600) {
-            // Unlike the other setters, the delta form only redraws when the type changes. As long
-            // as it stays TimeDelta, new values do not update the text.
             SetTime(newTime);
             return;
         }
         // Set the new text if it will be displayed differently.
-        if ( type != HUDTypes.TimeDelta )
+        if ( type != HUDTypes.TimeDelta || floatValue != newTime || floatValue2 != deltaTime )
         {
             type = HUDTypes.TimeDelta;
             floatValue = newTime;
+            floatValue2 = deltaTime;
             HUD.stringBuilder.Length = 0;
             if ( floatValue >= 3600 )
             {

@@ -122,9 +122,12 @@ public class HUDTests
 		Assert.Equal("Last lap", Play.Text(last.title));
 		Assert.Equal("01:10.0 (+05.0)", Play.Text(last));
 		Assert.Equal(Color.yellow, last.color);
-		car.bestLap = 70;
+		car.lastLap = 68;
 		Play.Frames(1);
-		Assert.Equal("01:10.0", Play.Text(last));
+		Assert.Equal("01:08.0 (+03.0)", Play.Text(last));
+		car.bestLap = 68;
+		Play.Frames(1);
+		Assert.Equal("01:08.0", Play.Text(last));
 		Assert.Equal(Color.magenta, last.color);
 		Race.race.bestLap = 60;
 		Play.Frames(1);
@@ -260,7 +263,6 @@ public class HUDTests
 		foreach (string d in deltas)
 		{
 			string[] words = d.Split(' ', 3);
-			element.Set(0);
 			element.SetTime(float.Parse(words[0]), float.Parse(words[1]));
 			Assert.Equal(words[2], Play.Text(element));
 		}
