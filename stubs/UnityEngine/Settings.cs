@@ -72,7 +72,7 @@ namespace UnityEngine
 		public static bool genuineCheckAvailable { get { return true; } }
 		public static bool genuine { get; internal set; }
 
-		static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RacingGame");
+		static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "RacingGame");
 
 		/// <summary>The folder for the player's files.</summary>
 		public static string persistentDataPath
